@@ -74,4 +74,4 @@ using (var holidays = new HolidayRepository())
 
 Console.WriteLine($"Free users this week: [{string.Join(", ", HelperProject.GetUsersAvailable(department.DepartmentId, today, today.AddDays(7)))}], next month: [{string.Join(", ", HelperProject.GetUsersAvailable(department.DepartmentId, today.AddDays(30), today.AddDays(37)))}]");
 Console.WriteLine($"Stages colliding this week: [{string.Join(", ", HelperProject.GetStagesCollide(today, today.AddDays(7)).Select(x => x.ProjectStageId))}]; of the designer tomorrow: [{string.Join(", ", HelperProject.GetStagesCollideUser(designer.Id, today.AddDays(1)).Select(x => x.ProjectStageId))}]");
-Console.WriteLine($"Holidays this week: [{string.Join(", ", HelperProject.GetHolidaysCollide(today, today.AddDays(7)).Select(x => x.HolidayDate.ToShortDateString()))}]");
+Console.WriteLine($"Holidays this week: [{string.Join(", ", HelperProject.GetHolidaysCollide(today, today.AddDays(7)).AsEnumerable().Select(x => x.HolidayDate.ToShortDateString()))}]");
