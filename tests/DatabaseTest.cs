@@ -1,7 +1,6 @@
 using System;
 using System.Data.SQLite;
 using System.IO;
-using System.Linq;
 using System.Runtime.InteropServices;
 using Data;
 using Xunit;
