@@ -79,12 +79,13 @@ namespace Data
         }
 
         /// <summary>
-        /// A missing id gives Find null, and Remove then throws.
+        /// A missing id removes nothing.
         /// </summary>
         public void Delete(int id)
         {
             var Department = context.Department.Find(id);
-            context.Department.Remove(Department);
+            if (Department != null)
+                context.Department.Remove(Department);
         }
 
 

@@ -15,10 +15,10 @@ namespace Data
         {
             int newWorkflowId = 0;
 
-                WorkflowRepository wRep = new WorkflowRepository();
-                WorkflowStageRepository wsRep = new WorkflowStageRepository();
+                using WorkflowRepository wRep = new WorkflowRepository();
+                using WorkflowStageRepository wsRep = new WorkflowStageRepository();
 
-                WorkflowStageRepository stageRep = new WorkflowStageRepository();
+                using WorkflowStageRepository stageRep = new WorkflowStageRepository();
 
                     var stageBaseItems = stageRep.All.Where(x => x.WorkflowId == workflowId).OrderBy(x => x.OrderNum);
                     var wOld = await wRep.FindAsync(workflowId);
@@ -71,11 +71,11 @@ namespace Data
         public static Task<bool> CopyWorkflowToProject(int projectId,int workflowId)
         {
 
-            WorkflowStageRepository wsRep = new WorkflowStageRepository();
+            using WorkflowStageRepository wsRep = new WorkflowStageRepository();
 
-                ProjectStageRepository projStageRep = new ProjectStageRepository();
+                using ProjectStageRepository projStageRep = new ProjectStageRepository();
 
-                    ProjectRepository proRep = new ProjectRepository();
+                    using ProjectRepository proRep = new ProjectRepository();
                     int projectManagerId = proRep.Find(projectId).UserId;
                     var stageBaseItems = wsRep.All.Where(x => x.WorkflowId == workflowId).OrderBy(x => x.OrderNum);
                     foreach (var item in stageBaseItems)
@@ -145,7 +145,7 @@ namespace Data
         /// </summary>
         public static List<int> GetUsersAvailable(int departmentId, DateTime startDate, DateTime endWorkingDate, int stageId = 0)
         {
-            UserStore _store = new UserStore();
+            using UserStore _store = new UserStore();
             
             var busyList = GetBusyUsers(departmentId, startDate, endWorkingDate, stageId).Select(x => x.UserId).ToList();
 
@@ -180,7 +180,7 @@ namespace Data
         /// </summary>
         public static List<int> GetAllUsersForStage(int departmentId, DateTime startDate, DateTime endWorkingDate, int stageId)
         {
-            UserStore _store = new UserStore();
+            using UserStore _store = new UserStore();
             var avList = _store.Users.Where(x => x.UserId != 1).Where(x => x.DepartmentId == departmentId && x.IsActive == true).Select(x => x.UserId).ToList();
             return avList;
         }
@@ -200,7 +200,7 @@ namespace Data
 
             if (stageId > 0)
             {
-                ProjectStageRepository projRepo = new ProjectStageRepository();
+                using ProjectStageRepository projRepo = new ProjectStageRepository();
                 // Excludes the given stage and every other stage of its project, so a project
                 // never conflicts with itself. Throws if stageId is not found.
                 int stageProjId = projRepo.Find(stageId).ProjectId;
@@ -231,7 +231,7 @@ namespace Data
 
             if (stageId > 0)
             {
-                ProjectStageRepository projRepo = new ProjectStageRepository();
+                using ProjectStageRepository projRepo = new ProjectStageRepository();
                 int stageProjId = projRepo.Find(stageId).ProjectId;
                 busyTasks = busyTasks.Where(x => x.ProjectStageId != stageId && x.ProjectStage.ProjectId != stageProjId);
             }
@@ -257,7 +257,6 @@ namespace Data
             if (stageId > 0)
             {
                 int stageProjId = 0;
-                // This lookup context is disposed after use, unlike the ones in the methods above.
                 using (ProjectStageRepository projRepo = new ProjectStageRepository())
                 {
                     stageProjId = projRepo.Find(stageId).ProjectId;
@@ -289,7 +288,7 @@ namespace Data
         {
             
 
-            HolidayRepository _store = new HolidayRepository();
+            using HolidayRepository _store = new HolidayRepository();
             return _store.All.Where(x => x.HolidayDate < endDate && x.HolidayDate >= startDate).Where(x => x.Active == true).Any();
 
         } 

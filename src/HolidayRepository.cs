@@ -75,12 +75,13 @@ namespace Data
         }
 
         /// <summary>
-        /// A missing id gives Find null, and Remove then throws. Nothing is removed until Save.
+        /// A missing id removes nothing. Nothing is removed until Save.
         /// </summary>
         public void Delete(int id)
         {
             var Holiday = context.Holiday.Find(id);
-            context.Holiday.Remove(Holiday);
+            if (Holiday != null)
+                context.Holiday.Remove(Holiday);
         }
 
         public void Save()

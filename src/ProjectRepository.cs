@@ -57,7 +57,8 @@ namespace Data
         public void Delete(int id)
         {
             var Project = context.Project.Find(id);
-            context.Project.Remove(Project);
+            if (Project != null)
+                context.Project.Remove(Project);
         }
 
         public Task<Project> FindAsync(int id)
@@ -82,12 +83,11 @@ namespace Data
         /// </summary>
         public void DeleteAll(int recordId)
         {
-            // The Find runs before any removal, so an unknown id passes null to Remove, which
-            // throws, and nothing is saved.
             var Project = this.Find(recordId);
             context.StageBusyPeriod.RemoveRange(context.StageBusyPeriod.Where(x => x.ProjectStage.ProjectId == recordId));
             context.ProjectStage.RemoveRange(context.ProjectStage.Where(x => x.ProjectId == recordId));
-            context.Project.Remove(Project);
+            if (Project != null)
+                context.Project.Remove(Project);
             Save();
         }
 

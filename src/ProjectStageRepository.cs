@@ -92,7 +92,8 @@ namespace Data
         public void Delete(int id)
         {
             var stage = context.ProjectStage.Find(id);
-            context.ProjectStage.Remove(stage);
+            if (stage != null)
+                context.ProjectStage.Remove(stage);
         }
 
         public Task<ProjectStage> FindAsync(int id)

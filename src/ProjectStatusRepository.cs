@@ -53,13 +53,13 @@ namespace Data
         }
 
         /// <summary>
-        /// Delete only stages the removal; Save writes it. Find returns null for an unknown id, and
-        /// Remove throws on it.
+        /// Delete only stages the removal; Save writes it. An unknown id removes nothing.
         /// </summary>
         public void Delete(int id)
         {
             var ProjectStatus = context.ProjectStatus.Find(id);
-            context.ProjectStatus.Remove(ProjectStatus);
+            if (ProjectStatus != null)
+                context.ProjectStatus.Remove(ProjectStatus);
 
         }
 

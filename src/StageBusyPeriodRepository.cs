@@ -75,12 +75,13 @@ namespace Data
         }
 
         /// <summary>
-        /// A missing id gives Find null, and Remove then throws.
+        /// A missing id removes nothing.
         /// </summary>
         public void Delete(int id)
         {
             var StageBusyPeriod = context.StageBusyPeriod.Find(id);
-            context.StageBusyPeriod.Remove(StageBusyPeriod);
+            if (StageBusyPeriod != null)
+                context.StageBusyPeriod.Remove(StageBusyPeriod);
         }
 
 

@@ -75,12 +75,13 @@ namespace Data
         }
 
         /// <summary>
-        /// A missing id gives Find null, and Remove then throws. Nothing is removed until Save.
+        /// A missing id removes nothing. Nothing is removed until Save.
         /// </summary>
         public void Delete(int id)
         {
             var StageStatus = context.StageStatus.Find(id);
-            context.StageStatus.Remove(StageStatus);
+            if (StageStatus != null)
+                context.StageStatus.Remove(StageStatus);
         }
 
         public void Save()

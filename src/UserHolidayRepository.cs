@@ -75,12 +75,13 @@ namespace Data
         }
 
         /// <summary>
-        /// A missing id gives Find null, and Remove then throws. Nothing is removed until Save.
+        /// A missing id removes nothing. Nothing is removed until Save.
         /// </summary>
         public void Delete(int id)
         {
             var UserHoliday = context.UserHoliday.Find(id);
-            context.UserHoliday.Remove(UserHoliday);
+            if (UserHoliday != null)
+                context.UserHoliday.Remove(UserHoliday);
         }
 
         public void Save()

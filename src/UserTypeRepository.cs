@@ -75,12 +75,13 @@ namespace Data
         }
 
         /// <summary>
-        /// A missing id gives Find null, and Remove then throws. Nothing is removed until Save.
+        /// A missing id removes nothing. Nothing is removed until Save.
         /// </summary>
         public void Delete(int id)
         {
             var UserType = context.UserType.Find(id);
-            context.UserType.Remove(UserType);
+            if (UserType != null)
+                context.UserType.Remove(UserType);
         }
 
         public void Save()

@@ -59,7 +59,8 @@ namespace Data
         public void Delete(int id)
         {
             var Workflow = context.Workflow.Find(id);
-            context.Workflow.Remove(Workflow);
+            if (Workflow != null)
+                context.Workflow.Remove(Workflow);
         }
 
         public Task<Workflow> FindAsync(int id)

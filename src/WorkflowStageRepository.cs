@@ -61,7 +61,8 @@ namespace Data
         public void Delete(int id)
         {
             var WorkflowStage = context.WorkflowStage.Find(id);
-            context.WorkflowStage.Remove(WorkflowStage);
+            if (WorkflowStage != null)
+                context.WorkflowStage.Remove(WorkflowStage);
         }
 
         public Task<WorkflowStage> FindAsync(int id)

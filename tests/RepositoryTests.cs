@@ -10,8 +10,8 @@ namespace Data.Tests
     {
         /// <summary>
         /// Adds, lists, finds, changes and deletes one entity, each step through a new repository as
-        /// a caller does, checking that nothing is written before Save; gives back the entity as
-        /// found after the change.
+        /// a caller does, checking that nothing is written before Save and that deleting it again
+        /// does nothing; gives back the entity as found after the change.
         /// </summary>
         static T RoundTrip<T>(Func<dynamic> open, T entity, Func<T, int> key, Action<T> change, Func<T, object> value) where T : class
         {
@@ -39,7 +39,11 @@ namespace Data.Tests
                 repository.Save();
             }
             using (var repository = open())
+            {
                 Assert.Null(repository.Find(key(entity)));
+                repository.Delete(key(entity));
+                repository.Save();
+            }
             return found;
         }
 
@@ -86,6 +90,8 @@ namespace Data.Tests
             AddPeriod(AddStage(project.ProjectId, 2, 0, 2).ProjectStageId, 0, 1);
             var kept = AddPeriod(AddStage(other.ProjectId, 2, 0, 2).ProjectStageId, 0, 1);
 
+            using (var repository = new ProjectRepository())
+                repository.DeleteAll(project.ProjectId);
             using (var repository = new ProjectRepository())
                 repository.DeleteAll(project.ProjectId);
 
