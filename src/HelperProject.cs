@@ -61,7 +61,7 @@ namespace Data
                     wsRep.Save();
                     newWorkflowId = wNew.WorkflowId;
 
-            return await Task.FromResult(newWorkflowId);
+            return newWorkflowId;
         }
 
         /// <summary>
@@ -149,10 +149,10 @@ namespace Data
             
             var busyList = GetBusyUsers(departmentId, startDate, endWorkingDate, stageId).Select(x => x.UserId).ToList();
 
-            var D = _store.Users.Where(x => x.UserId != 1).Where(x => x.DepartmentId == departmentId && x.IsActive == true).Select(x => x.UserId).ToList();
-            var A = D.Except(busyList);
+            var departmentUsers = _store.Users.Where(x => x.UserId != 1).Where(x => x.DepartmentId == departmentId && x.IsActive == true).Select(x => x.UserId).ToList();
+            var availableUsers = departmentUsers.Except(busyList);
 
-            return A.ToList();
+            return availableUsers.ToList();
         }
 
         public static IQueryable<ProjectStage> GetBusyUsers(int departmentId, DateTime startDate, DateTime endWorkingDate, int stageId = 0)
