@@ -73,7 +73,7 @@ namespace Data
             }
             else //se l'id esite allora deve aggiornare
             {
-                // Modifico l'entit? aggiungendolo al mio context.
+                // Modifico l'entità aggiungendolo al mio context.
                 context.Entry(entity).State = EntityState.Modified;
             }
         }
